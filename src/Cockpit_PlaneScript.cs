@@ -145,6 +145,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 			Destroy(gameObject);
 		}
 
+		body=GetComponent<Rigidbody>();
 		vehiclePos=0;
 	}
 
@@ -181,9 +182,9 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 			CameraFollow.Instance.SetMenuMode(false);
 			CameraFollow.Instance.SetFirstPersonView();
 			
-			// CurrentLevel is 1-based, so timeArray needs at least CurrentLevel entries. Level 1
+			// CurrentLevel is 0-based, so timeArray needs more than CurrentLevel entries. Level 0
 			// reads timeArray[0].
-			timeLeft=timeAllowed=timeArray[GamemodeManager.Instance.CurrentLevel-1];
+			timeLeft=timeAllowed=timeArray[GamemodeManager.Instance.CurrentLevel];
 		}
 	}
 

@@ -42,10 +42,10 @@ public class CtrlPlayerSelect : MonoBehaviour
 			//instance by planes or force
 			if(ISNeedSpecificPlane && specificPlane)
 			{
-				InstancedPlayer = Instantiate(specificPlane.PlanePrefab,t.position,t.rotation) as  GameObject;
+				InstancedPlayer = (Instantiate(specificPlane.PlanePrefab,t.position,t.rotation) as  Transform).gameObject;
 			}
 			else{
-				InstancedPlayer = Instantiate(currentPlane.PlanePrefab,t.position,t.rotation) as  GameObject;
+				InstancedPlayer = (Instantiate(currentPlane.PlanePrefab,t.position,t.rotation) as  Transform).gameObject;
 			}
 
 	}

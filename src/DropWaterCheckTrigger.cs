@@ -154,7 +154,7 @@ public class DropWaterCheckTrigger : MonoBehaviour
 
 	void HideOvverideCam()
 	{
-		if(isCamShowed)
+		if(!isCamShowed)
 			return;
 
 		if(OvverideCamPivot)

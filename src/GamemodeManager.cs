@@ -78,9 +78,9 @@ public class GamemodeManager : MonoBehaviour
 
     public void NextLevel()
     {
-        // Advances only while the next index stays within TotalLevels. E.g. with TotalLevels 5,
-        // level 4 may still advance to 5.
-        if(CurrentLevel + 1 > ModeInfo[CurrentGamemode].TotalLevels)
+        // Advances only while the next index stays below TotalLevels. E.g. with TotalLevels 5,
+        // level 4 is the last and does not advance.
+        if(CurrentLevel + 1 >= ModeInfo[CurrentGamemode].TotalLevels)
             return;
 
         ClearLevel();

@@ -22,6 +22,10 @@ public class NewMiniMapCtrl : MonoBehaviour
 	
 	public void OnMapShow()
 	{
+		RefreshStartPoint();
+		RefreshToPoint();
+		HideStartFinishSmalMarkers();
+		RefreshScales();
 	}
 	
 	private void HideStartFinishSmalMarkers()

@@ -19,6 +19,9 @@ public class PassRewardScreen : MonoBehaviour
 
 	public void SetReward(int StarVal, string WinComment)
 	{
-	
+		WinLabel.text = WinComment;
+		WinStar1.enabled = StarVal >= 1;
+		WinStar2.enabled = StarVal >= 2;
+		WinStar3.enabled = StarVal >= 3;
 	}
 }

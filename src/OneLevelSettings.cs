@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// One level under SceneLevelsSwitcher: where the player and the star start, and whether the level
+/// forces a plane or a start in flight.
+/// </summary>
+public class OneLevelSettings : MonoBehaviour 
+{
+	public bool ISNeedSpecificPlane;
+	public OnePlaneSelect SpecificPlane;
+
+	public bool IsNeedStartInFly;
+
+	public Transform PlayerStart;
+	public Transform StarPlace;
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds every level of the world scene; Switch keeps only the requested one active and prepares
+/// its loops, star, CPUs and minimap.
+/// </summary>
+public class SceneLevelsSwitcher : MonoBehaviour 
+{
+	public static SceneLevelsSwitcher Ins;
+
+	public List<OneLevelSettings> Levels = new List<OneLevelSettings>();
+
+	public OneLevelSettings CurentLevel
+	{get; private set;}
+
+	GameObject SpawnedStar;
+
+	public Transform GetPlayerStart()
+	{
+		if(CurentLevel.PlayerStart)
+			return CurentLevel.PlayerStart;
+
+		Debug.LogError("SceneLevelsSwitcher : GetPlayerStart : PlayerStart == null");
+		return null;
+	}
+
+	public IEnumerator Switch(int LevelID)
+	{
+		Debug.Log("SceneLevelsSwitcher : Switch to " + LevelID);
+
+		for(int i = 0; i < Levels.Count; i++)
+		{
+			Levels[i].gameObject.SetActive(i == LevelID);
+		}
+		CurentLevel = Levels[LevelID];
+
+		// gives the level a frame to wake
+		yield return null;
+
+		foreach(LoopScript loop in CurentLevel.GetComponentsInChildren<LoopScript>())
+		{
+			loop.Reset();
+		}
+
+		SpawnStar();
+
+		bool isPursuit = false;
+		CpuLevelSettings cpuSettings = CurentLevel.GetComponentInChildren<CpuLevelSettings>();
+		if(cpuSettings)
+		{
+			cpuSettings.ReScanCPUwayPoints();
+
+			if(CtrlCpuPlayer.Instance)
+				CtrlCpuPlayer.Instance.PlayWithCPUS();
+			else
+				Debug.LogError("CtrlCpuPlayer.Instance == null");
+
+			isPursuit = cpuSettings.ItsPursuitMission;
+		}
+
+		if(CtrlPursuit.Ins)
+		{
+			if(isPursuit)
+				CtrlPursuit.Ins.SetEnablePursuit();
+			else
+				CtrlPursuit.Ins.SetDisablePursuit();
+		}
+		else
+			Debug.LogError("CtrlPursuit.Ins == null");
+
+		if(NewMiniMapCtrl.Instance)
+			NewMiniMapCtrl.Instance.OnMapShow();
+	}
+
+	// the star of the last level is dropped, the current level gets a new one
+	void SpawnStar()
+	{
+		if(SpawnedStar)
+			Destroy(SpawnedStar);
+
+		SpawnedStar = null;
+
+		if(!CurentLevel.StarPlace)
+			return;
+
+		if(CtrlPrefabLib.Ins)
+			SpawnedStar = CtrlPrefabLib.Ins.GetStar(CurentLevel.StarPlace);
+		else
+			Debug.LogError("CtrlPrefabLib.Ins == null");
+	}
+
+	void Awake()
+	{
+		Ins = this;
+	}
+}

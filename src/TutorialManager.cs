@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Hint objects by id. Type 1 hints belong to Motorcycle_Controller, type 2 to Cockpit_PlaneScript
+/// (as GamemodeInfo.PlaneType).
+/// </summary>
+public class TutorialManager : MonoBehaviour 
+{
+	public static TutorialManager Instance;
+
+	public List<GameObject> Tutorials = new List<GameObject>();
+	public List<GameObject> TutorialsCockpit = new List<GameObject>();
+	public List<GameObject> SuperBottomMessages = new List<GameObject>();
+
+	public void RemoveTutorial(int TutorialID, int Type = 1)
+	{
+		Hide(Type == 2 ? TutorialsCockpit : Tutorials, TutorialID);
+	}
+
+	// -1 hides every hint and bottom message
+	public void ClearTutorials(int Type)
+	{
+		if(Type == -1 || Type == 1)
+			HideAll(Tutorials);
+
+		if(Type == -1 || Type == 2)
+			HideAll(TutorialsCockpit);
+
+		if(Type == -1)
+			HideAll(SuperBottomMessages);
+	}
+
+	public void RemoveSuperBottomMessage(int MessageID)
+	{
+		Hide(SuperBottomMessages, MessageID);
+	}
+
+	// ids with no hint object are skipped
+	void Hide(List<GameObject> list, int ID)
+	{
+		if(ID >= 0 && ID < list.Count && list[ID])
+			list[ID].SetActive(false);
+	}
+
+	void HideAll(List<GameObject> list)
+	{
+		foreach(GameObject one in list)
+		{
+			if(one)
+				one.SetActive(false);
+		}
+	}
+
+	void Awake()
+	{
+		Instance = this;
+	}
+}

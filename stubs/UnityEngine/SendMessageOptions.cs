@@ -1,0 +1,5 @@
+// Stand-in for Unity's SendMessageOptions: whether SendMessage requires a receiver.
+namespace UnityEngine
+{
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}
