@@ -84,6 +84,7 @@ namespace UnityEngine
 				return box;
 			}
 			if (map.TryGetValue(v, out mapped)) return mapped;
+			if (t.IsArray && t.GetArrayRank() > 1) return ((Array)v).Clone();
 			if (t.IsArray)
 			{
 				Array a = (Array)v;

@@ -192,12 +192,14 @@ namespace UnityEngine
 		/// Update, FixedUpdate: every started, enabled behaviour of an active scene object.
 		static void Broadcast(string name)
 		{
-			foreach (GameObject go in objects.ToArray())
+			// lists only grow during a frame's phases (destroys wait for the end of the frame)
+			for (int i = 0, n = objects.Count; i < n; i++)
 			{
+				GameObject go = objects[i];
 				if (go.destroyed) continue;
-				foreach (Component c in go.components.ToArray())
+				for (int j = 0, m = go.components.Count; j < m; j++)
 				{
-					Behaviour b = c as Behaviour;
+					Behaviour b = go.components[j] as Behaviour;
 					if (b == null || !b.started || !b.live || b.destroyed || !Messages.Has(b, name)) continue;
 					Messages.Call(b, name, null);
 				}
@@ -208,7 +210,6 @@ namespace UnityEngine
 
 		internal static void QueueDestroy(Object obj, float delay)
 		{
-			obj.destroyQueued = true;
 			destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + Math.Max(0f, delay)));
 		}
 
@@ -245,13 +246,13 @@ namespace UnityEngine
 
 		static void DestroyGameObject(GameObject go)
 		{
-			Transform t = go.transform;
-			if (!ReferenceEquals(t.parentT, null)) { t.parentT.children.Remove(t); t.parentT = null; }
 			List<GameObject> all = new List<GameObject>();
 			Subtree(go, all);
 			foreach (GameObject g in all)
 				foreach (Component c in g.components.ToArray())
 					if (c is Behaviour && !c.destroyed) Retire((Behaviour)c);
+			Transform t = go.transform;
+			if (!ReferenceEquals(t.parentT, null)) { t.parentT.children.Remove(t); t.parentT = null; }
 			foreach (GameObject g in all)
 			{
 				foreach (Component c in g.components) c.destroyed = true;

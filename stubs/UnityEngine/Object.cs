@@ -1,21 +1,14 @@
 // Stand-in for Unity's Object: name, Unity null semantics (a destroyed object == null), Instantiate, Destroy, DontDestroyOnLoad.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
 	public class Object
 	{
 		internal bool destroyed;		// gone: compares equal to null
-		internal bool destroyQueued;	// Destroy was called, it goes at the end of the frame
 		static long lastId;
 		internal readonly long id = ++lastId;
 
 		public virtual string name { get; set; }
-
-		internal bool Alive { get { return !destroyed; } }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
