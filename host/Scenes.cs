@@ -556,7 +556,7 @@ public static class Scenes
 		volume.tag = "Water";
 		volume.layer = WaterLayer;
 		Box(volume, new Vector3(40f, 3f, 40f), true);
-		Make("Finish", go, 0f, 0f, 100f).AddComponent<LevelGoal>();
+		Make("loop_finish", go, 0f, 0f, 100f).AddComponent<LevelGoal>();
 		return level;
 	}
 

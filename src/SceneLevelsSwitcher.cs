@@ -36,13 +36,14 @@ public class SceneLevelsSwitcher : MonoBehaviour
 		}
 		CurentLevel = Levels[LevelID];
 
-		// gives the level a frame to wake
-		yield return null;
-
+		// before the rings' first Update, so that it registers their radar blips
 		foreach(LoopScript loop in CurentLevel.GetComponentsInChildren<LoopScript>())
 		{
 			loop.Reset();
 		}
+
+		// gives the level a frame to wake
+		yield return null;
 
 		SpawnStar();
 
