@@ -250,6 +250,18 @@ public class MenuTests : MenuTest
 	}
 
 	[Fact]
+	public void LoadingScriptCountsTheLaunchAndLoadsTheWorldAlone()
+	{
+		SceneLevelsSwitcher world = SceneLevelsSwitcher.Ins;
+		int launches = PlayerPrefs.GetInt("numLoads");
+		Engine.Build(() => new GameObject("Loader").AddComponent<LoadingScript>());
+		Do("wait 0.5");
+		Assert.Equal(launches + 1, PlayerPrefs.GetInt("numLoads"));
+		Assert.True(SceneLevelsSwitcher.Ins != null && SceneLevelsSwitcher.Ins != world);
+		Assert.True(WndCtrl.Instance == null);
+	}
+
+	[Fact]
 	public void NextPageButtonScrollsToTheOtherPageAndHomeGoesToTheMenu()
 	{
 		OpenLevels();
