@@ -147,6 +147,7 @@ public class FlightTests : GameTest
 		Assert.True(Shown(WndCtrl.Instance.GamePlayWndObj));
 		Assert.InRange(plane.body.position.z, -0.5f, 0.5f);
 		Assert.Equal(0, Persistent.Instance.CurrentLoopID);
+		Assert.True(SceneLevelsSwitcher.Ins.CurentLevel.GetComponentsInChildren<LoopScript>()[0].Red.activeSelf);
 		Assert.Equal(2, StarManager.Instance.SaveData[0].LevelData[0].LevelAttempts);
 	}
 
