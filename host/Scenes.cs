@@ -426,8 +426,11 @@ public static class Scenes
 		CtrlPlayerSelect select = Make("PlayerSelect", world).AddComponent<CtrlPlayerSelect>();
 		AddPlane(select, hangar, "Piper", MotorPlane("Plane_Piper", 13f), 0);
 		AddPlane(select, hangar, "Cessna", MotorPlane("Plane_Cessna", 16f), 1);
-		AddPlane(select, hangar, "Airliner", CockpitPlane("Plane_Airliner"), 2);
+		AddPlane(select, hangar, "Stunt", MotorPlane("Plane_Stunt", 18f), 2);
 		select.DefaultPlane = select.PlanesList[0];
+		// the plane of the cockpit modes: their levels ask for it, it is not picked
+		OnePlaneSelect airliner = Make("Airliner", select.gameObject).AddComponent<OnePlaneSelect>();
+		airliner.PlanePrefab = CockpitPlane("Plane_Airliner").transform;
 
 		GameObject logic = Make("GameLogic", world);
 		logic.AddComponent<CtrlGamePlayCatchStar>();
@@ -447,10 +450,18 @@ public static class Scenes
 		effects.PlayerCrushEffectPrefab = Effect("CrashEffect", 3f);
 
 		SceneLevelsSwitcher levels = Make("Levels", world).AddComponent<SceneLevelsSwitcher>();
-		levels.Levels.Add(RingLevel(levels.gameObject));
+		levels.Levels.Add(RingLevel(levels.gameObject, "Level_Rings"));
 		levels.Levels.Add(RaceLevel(levels.gameObject));
 		levels.Levels.Add(PursuitLevel(levels.gameObject));
 		levels.Levels.Add(DropLevel(levels.gameObject));
+		// the cockpit modes fly ring courses of their own, with the cockpit plane
+		for (int i = 0; i < LevelCount; i++)
+		{
+			OneLevelSettings cockpit = RingLevel(levels.gameObject, "Level_CockpitRings" + i);
+			cockpit.ISNeedSpecificPlane = true;
+			cockpit.SpecificPlane = airliner;
+			levels.CockpitLevels.Add(cockpit);
+		}
 	}
 
 	static Camera WorldCamera(GameObject parent, string name, CurrentCameraSetToCamSwitcher.CameraType type, Vector3 position)
@@ -490,9 +501,9 @@ public static class Scenes
 	// ---- levels: each sits under SceneLevelsSwitcher, inactive until Switch picks it ---------------
 
 	/// Two rings, a star between them and a landing ring; the ground past the landing crashes.
-	static OneLevelSettings RingLevel(GameObject parent)
+	static OneLevelSettings RingLevel(GameObject parent, string name)
 	{
-		OneLevelSettings level = Level(parent, "Level_Rings", new Vector3(0f, 0f, 25f));
+		OneLevelSettings level = Level(parent, name, new Vector3(0f, 0f, 25f));
 		Ring(level.gameObject, "loop_0", 0, new Vector3(0f, 2f, 15f), new Vector3(10f, 4f, 1f));
 		Ring(level.gameObject, "loop_1", 1, new Vector3(0f, 2f, 35f), new Vector3(10f, 4f, 1f));
 		LoopScript landing = Ring(level.gameObject, "loop_finish", 2, new Vector3(0f, 1.5f, 65f), new Vector3(12f, 3f, 30f));

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The cockpit view of the cockpit plane and its fuel.
+/// The cockpit view of the cockpit plane, shown while that plane flies, and its fuel.
 /// </summary>
 public class CockpitManager : MonoBehaviour
 {
@@ -21,5 +21,12 @@ public class CockpitManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	// the cockpit view goes with its plane
+	void Update()
+	{
+		if(CockpitObj && CockpitObj.activeSelf && !Cockpit_PlaneScript.Instance)
+			ShowCockpit(false);
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Cockpit throttle lever. It moves up to MoveDistance on y; PercentMovement.y runs from 0 (idle)
-/// to 1 (full) and is handed to ControlManager as the throttle. It starts locked, and
-/// Cockpit_PlaneScript.ChangeDoorState frees it once the door is locked.
+/// to 1 (full) and is handed to ControlManager as the throttle. Each showing of the cockpit starts
+/// it locked at idle, and Cockpit_PlaneScript.ChangeDoorState frees it once the door is locked.
 /// </summary>
 public class Lever_3DNGUI : MonoBehaviour {
 
@@ -19,7 +19,11 @@ public class Lever_3DNGUI : MonoBehaviour {
 	void Awake()
 	{
 		Instance = this;
+	}
 
+	void OnEnable()
+	{
+		IsControlLocked = true;
 		SetPosition(Vector2.zero);
 	}
 

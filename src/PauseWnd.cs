@@ -26,8 +26,8 @@ public class PauseWnd : MonoBehaviour {
 	public void OnClickExit()
 	{
 		PauseGame.Instance.UnPause();
-		// Clears the level before leaving. ShowLevelSelectWnd also calls ClearLevel.
-		GamemodeManager.Instance.ClearLevel();	
+		// Leaves the level: stops playing and clears it. ShowLevelSelectWnd also calls ClearLevel.
+		GamemodeManager.Instance.SetInLevel(false);	
 		
 		if(WndCtrl.Instance)
 		{

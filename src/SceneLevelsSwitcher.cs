@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Holds every level of the world scene; Switch keeps only the requested one active and prepares
@@ -11,6 +12,8 @@ public class SceneLevelsSwitcher : MonoBehaviour
 	public static SceneLevelsSwitcher Ins;
 
 	public List<OneLevelSettings> Levels = new List<OneLevelSettings>();
+	// the levels of the modes that fly the cockpit plane (GamemodeInfo.PlaneType 2)
+	public List<OneLevelSettings> CockpitLevels = new List<OneLevelSettings>();
 
 	public OneLevelSettings CurentLevel
 	{get; private set;}
@@ -30,20 +33,25 @@ public class SceneLevelsSwitcher : MonoBehaviour
 	{
 		Debug.Log("SceneLevelsSwitcher : Switch to " + LevelID);
 
-		for(int i = 0; i < Levels.Count; i++)
+		// gives the UI a frame; the level then wakes in the frame that instances the plane
+		yield return null;
+
+		GamemodeManager modes = GamemodeManager.Instance;
+		List<OneLevelSettings> levels = modes.ModeInfo[modes.CurrentGamemode].PlaneType == 2 ? CockpitLevels : Levels;
+
+		// every level off first, so that the chosen one starts afresh even when it was on
+		foreach(OneLevelSettings level in Levels.Concat(CockpitLevels))
 		{
-			Levels[i].gameObject.SetActive(i == LevelID);
+			level.gameObject.SetActive(false);
 		}
-		CurentLevel = Levels[LevelID];
+		CurentLevel = levels[LevelID];
+		CurentLevel.gameObject.SetActive(true);
 
 		// before the rings' first Update, so that it registers their radar blips
 		foreach(LoopScript loop in CurentLevel.GetComponentsInChildren<LoopScript>())
 		{
 			loop.Reset();
 		}
-
-		// gives the level a frame to wake
-		yield return null;
 
 		SpawnStar();
 

@@ -103,5 +103,6 @@ public class MenuRuleTests : MenuTest
 		Assert.False(PauseGame.Instance.GetPause());
 		Assert.True(Shown(WndCtrl.Instance.LevelSelectWndObj) && !Shown(WndCtrl.Instance.PauseWndObj));
 		Assert.True(GameObject.FindGameObjectWithTag("Player") == null);
+		Assert.False(GamemodeManager.Instance.IsPlaying);
 	}
 }

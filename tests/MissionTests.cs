@@ -19,7 +19,12 @@ public class MissionTests : GameTest
 	[Fact]
 	public void RaceCountsDownThenThePlayerBeatsTheCpu()
 	{
+		// the level wakes in the frame that brings the plane, so no Update of it runs without one
 		Play(1);
+		GameObject race = SceneLevelsSwitcher.Ins.Levels[1].gameObject;
+		while (!race.activeSelf)
+			Do("wait 0.017");
+		Assert.NotNull(GameObject.FindGameObjectWithTag("Player"));
 		Do("wait 0.5");
 		GamePlayWnd wnd = GamePlayWnd.Instance;
 		OneCPUController cpu = CtrlCpuPlayer.Instance.CPUs.Single();
@@ -78,8 +83,13 @@ public class MissionTests : GameTest
 	[Fact]
 	public void DropMissionDropsOverTheZoneAndSpraysOnWater()
 	{
+		// a drop, then a restart before the zone is left: the new run starts the zone afresh
 		Play(3);
-		Do("wait 1", "slider 1", "wait 7");
+		Do("wait 1", "slider 1", "wait 7", "click GamePlayWnd.OnClickedDrop", "wait 0.5", "click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickRestart");
+		Do("wait 1", "slider 1", "wait 18");
+		Assert.Equal("You missed the drop zone!", GamePlayLineMessagesCtrl.Instance.MessageLabel.text);
+
+		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickRestart", "wait 1", "slider 1", "wait 7");
 		GamePlayWnd wnd = GamePlayWnd.Instance;
 		GameObject pivot = GameObject.Find("DropZone").GetComponent<DropWaterCheckTrigger>().OvverideCamPivot;
 		Assert.True(Shown(wnd.DropAnyButton));
@@ -155,8 +165,13 @@ public class MissionTests : GameTest
 	[Fact]
 	public void CockpitPlaneFliesOnLevelZeroWithLeverGearAndLights()
 	{
+		// the picked plane flies in mode 0, the cockpit modes fly the cockpit plane
 		PlayerPrefs.SetInt("LastUnlockedLevel", 2);
-		Do("click MainMenu.OnClickSelectPlanes", "wait 0.5", "click PlaneSelectOneItemGrid.OnItemClick #3", "click GamemodeManager.SetMode 1");
+		Do("click MainMenu.OnClickSelectPlanes", "wait 0.5", "click PlaneSelectOneItemGrid.OnItemClick #3");
+		Play(2);
+		Do("wait 2");
+		Assert.Equal("Plane_Stunt(Clone)", Motorcycle_Controller.Instance.transform.root.name);
+		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickExit", "click GamemodeManager.SetMode 1");
 		Play(0);
 		Do("wait 2");
 		Cockpit_PlaneScript plane = Cockpit_PlaneScript.Instance;
@@ -182,5 +197,13 @@ public class MissionTests : GameTest
 		Assert.False(light.activeSelf);
 		Do("click Cockpit_PlaneScript.ChangeLandingGearState true", "wait 0.5");
 		Assert.False(light.activeSelf);
+
+		// the cockpit view goes with its plane; the next flight starts with the lever locked at idle
+		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickExit", "wait 0.1");
+		Assert.False(Shown(CockpitManager.Instance.CockpitObj));
+		Play(3);
+		Do("wait 2", "send Lever_3DNGUI OnDrag 0 200");
+		Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
+		Assert.Equal("Level_CockpitRings3", SceneLevelsSwitcher.Ins.CurentLevel.name);
 	}
 }
