@@ -144,7 +144,10 @@ public class MenuTests : MenuTest
 		Vector3 up = coin.up;
 		Do("wait 0.5");
 		Assert.Equal(0.5f, Vector3.Dot(up, coin.up), 2);
-		Assert.InRange(coin.localPosition.y, 0.95f, 1.05f);
+		// over one bob (2π/3 s) it reaches 0.05 below and above its place at 1
+		float[] heights = Enumerable.Range(0, 21).Select(i => { Do("wait 0.1"); return coin.localPosition.y; }).ToArray();
+		Assert.Equal(0.95f, heights.Min(), 2);
+		Assert.Equal(1.05f, heights.Max(), 2);
 	}
 
 	[Fact]
@@ -168,16 +171,10 @@ public class MenuTests : MenuTest
 	}
 
 	[Fact]
-	public void CtrlEffectsSpawnsTheCrashEffectWhereThePlaneCrashed()
+	public void CtrlEffectsSpawnsTheCrashEffectWhereThePlaneCrashedAndDestroyAfterTimeRemovesIt()
 	{
 		CtrlEffects.Instance.PlayerCrush(new Vector3(5f, 1f, 2f));
 		Assert.True(GameObject.Find("CrashEffect(Clone)").transform.position == new Vector3(5f, 1f, 2f));
-	}
-
-	[Fact]
-	public void DestroyAfterTimeRemovesTheEffect()
-	{
-		CtrlEffects.Instance.PlayerCrush(Vector3.zero);
 		Do("wait 2.9");
 		Assert.NotNull(GameObject.Find("CrashEffect(Clone)"));
 		Do("wait 0.2");

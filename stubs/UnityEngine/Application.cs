@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		/// Destroys the scene objects not kept and builds the scene, in a following frame.
+		/// Destroys the scene objects and builds the scene, in a following frame.
 		public static AsyncOperation LoadLevelAsync(int index) { return Engine.QueueLoad(index, false); }
 
 		/// Builds the scene beside the loaded ones, in a following frame.

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;			// vertical, degrees
 		public bool orthographic;
 		public float orthographicSize = 5f;		// half the view height in world units
-		public float depth;
 
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;

@@ -8,7 +8,7 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();		// every live GameObject, in creation order
 		static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<PendingLoad> loads = new List<PendingLoad>();
 		static readonly List<Behaviour> startQueue = new List<Behaviour>();		// woken, Start not called yet
 		static int building;		// > 0 while a builder runs: nothing wakes
@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		// ---- host API ---------------------------------------------------------------------------------
 
-		/// Destroys every object (scene, kept and assets) without messages, forgets scenes, restarts time.
+		/// Destroys every object (scene and assets) without messages, forgets scenes, restarts time.
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) Obliterate(go);
@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		public static void RegisterScene(int index, Action build) { scenes[index] = build; }
 
-		/// Loads a scene at once, as LoadLevel: the scene objects not kept go, then the scene is built and woken.
+		/// Loads a scene at once, as LoadLevel: the scene objects go, then the scene is built and woken.
 		public static void LoadScene(int index) { Load(index, false); }
 
 		/// Runs build with waking deferred, then wakes what it made (Awake and OnEnable in creation order).
@@ -208,24 +208,18 @@ namespace UnityEngine
 
 		// ---- destroying ---------------------------------------------------------------------------------
 
-		internal static void QueueDestroy(Object obj, float delay)
+		internal static void QueueDestroy(Object obj)
 		{
-			destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.timeD + Math.Max(0f, delay)));
+			destroyQueue.Add(obj);
 		}
 
 		static void RunDestroys()
 		{
-			for (int pass = 0; pass < 16; pass++)
+			for (int pass = 0; pass < 16 && destroyQueue.Count > 0; pass++)
 			{
-				bool any = false;
-				foreach (KeyValuePair<Object, double> e in destroyQueue.ToArray())
-				{
-					if (e.Value > Time.timeD + 1e-6) continue;
-					destroyQueue.Remove(e);
-					any = true;
-					DestroyNow(e.Key);
-				}
-				if (!any) break;
+				Object[] due = destroyQueue.ToArray();
+				destroyQueue.Clear();
+				foreach (Object o in due) DestroyNow(o);
 			}
 			objects.RemoveAll(go => go.destroyed);
 		}
@@ -317,7 +311,7 @@ namespace UnityEngine
 			}
 			if (!add)
 				foreach (GameObject go in objects.ToArray())
-					if (go.InScene && ReferenceEquals(go.transform.parentT, null) && !go.kept) DestroyNow(go);
+					if (go.InScene && ReferenceEquals(go.transform.parentT, null)) DestroyNow(go);
 			objects.RemoveAll(go => go.destroyed);
 			Build(build);
 		}

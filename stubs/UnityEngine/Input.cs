@@ -7,9 +7,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
-		static readonly Dictionary<KeyCode, int> upFrame = new Dictionary<KeyCode, int>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touches = new Touch[0];
 		static Vector2 mouseDelta;
 		static int mouseFrame = -1;
@@ -21,17 +18,15 @@ namespace UnityEngine
 		public static Vector3 acceleration { get; set; }
 
 		public static bool GetKey(KeyCode key) => held.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == ThisFrame;
-		public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == ThisFrame;
 
-		// "Mouse X"/"Mouse Y" give the host's mouse delta during the next frame only; other axes keep what the host set
+		// "Mouse X"/"Mouse Y" give the host's mouse delta during the next frame only; other axes are 0
 		public static float GetAxis(string axisName)
 		{
 			if (mouseFrame == ThisFrame && axisName == "Mouse X")
 				return mouseDelta.x;
 			if (mouseFrame == ThisFrame && axisName == "Mouse Y")
 				return mouseDelta.y;
-			return axes.TryGetValue(axisName, out float v) ? v : 0f;
+			return 0f;
 		}
 
 		public static int touchCount => touches.Length;
@@ -46,13 +41,11 @@ namespace UnityEngine
 		// host API
 		public static void SetKey(KeyCode key, bool down)
 		{
-			if (down && held.Add(key))
-				downFrame[key] = NextFrame;
-			else if (!down && held.Remove(key))
-				upFrame[key] = NextFrame;
+			if (down)
+				held.Add(key);
+			else
+				held.Remove(key);
 		}
-
-		public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
 		public static void SetMouseDelta(float dx, float dy)
 		{
@@ -65,17 +58,7 @@ namespace UnityEngine
 		{
 			var next = new Touch[positions.Length];
 			for (int i = 0; i < positions.Length; i++)
-			{
-				bool stays = i < touches.Length;
-				Vector2 delta = stays ? positions[i] - touches[i].position : Vector2.zero;
-				next[i] = new Touch
-				{
-					fingerId = i,
-					position = positions[i],
-					deltaPosition = delta,
-					phase = !stays ? TouchPhase.Began : delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved
-				};
-			}
+				next[i] = new Touch { position = positions[i] };
 			touches = next;
 		}
 
@@ -83,9 +66,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			held.Clear();
-			downFrame.Clear();
-			upFrame.Clear();
-			axes.Clear();
 			touches = new Touch[0];
 			mouseDelta = Vector2.zero;
 			mouseFrame = -1;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's LineRenderer: keeps the points and widths of a drawn line.
+// Stand-in for Unity's LineRenderer: keeps the points of a drawn line.
 using System;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[0];
-		public float startWidth = 1f, endWidth = 1f;
 
 		public int positionCount => points.Length;
 
@@ -19,12 +18,6 @@ namespace UnityEngine
 			points[index] = position;
 		}
 
-		public Vector3 GetPosition(int index) => points[index];
-
-		public void SetWidth(float start, float end)
-		{
-			startWidth = start;
-			endWidth = end;
-		}
+		public void SetWidth(float start, float end) { }
 	}
 }

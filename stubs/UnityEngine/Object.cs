@@ -1,4 +1,4 @@
-// Stand-in for Unity's Object: name, Unity null semantics (a destroyed object == null), Instantiate, Destroy, DontDestroyOnLoad.
+// Stand-in for Unity's Object: name, Unity null semantics (a destroyed object == null), Instantiate, Destroy.
 
 namespace UnityEngine
 {
@@ -37,19 +37,10 @@ namespace UnityEngine
 
 		// ---- Destroy -----------------------------------------------------------------------------
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj)) return;
-			Engine.QueueDestroy(obj, t);
-		}
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			if (IsNull(target)) return;
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go == null) return;
-			go.transform.root.gameObject.kept = true;
+			Engine.QueueDestroy(obj);
 		}
 	}
 }

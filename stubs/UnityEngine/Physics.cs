@@ -7,7 +7,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		public const int DefaultRaycastLayers = ~(1 << 2);
 
 		// trigger contacts of the last step, keyed by the two colliders (lower id first)
 		static Dictionary<(long, long), KeyValuePair<Collider, Collider>> contacts = new Dictionary<(long, long), KeyValuePair<Collider, Collider>>();
@@ -45,7 +44,6 @@ namespace UnityEngine
 				best = t;
 				hitInfo.collider = c;
 				hitInfo.distance = t;
-				hitInfo.point = origin + dir * t;
 			}
 			return hitInfo.collider != null;
 		}
@@ -148,7 +146,6 @@ namespace UnityEngine
 				float below = hit.distance - reach;		// from the wheel centre down to the ground
 				lift = Math.Max(lift, radius - below);
 				w.groundHit.collider = hit.collider;
-				w.groundHit.point = hit.point;
 			}
 			if (!anyGrounded) return v;
 			if (lift > 0f) rb.transform.position += Vector3.up * lift;

@@ -9,35 +9,22 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		static string filePath;
 
 		public static void SetInt(string key, int value) => values[key] = value;
-		public static void SetFloat(string key, float value) => values[key] = value;
 		public static void SetString(string key, string value) => values[key] = value ?? "";
 
 		public static int GetInt(string key, int defaultValue = 0) =>
 			values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) =>
-			values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") =>
 			values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
 		public static void DeleteAll() => values.Clear();
 
-		// writes to the file last loaded or saved by the host, if any
-		public static void Save()
-		{
-			if (filePath != null)
-				SaveFile(filePath);
-		}
-
-		// host API. One entry a line: type letter (i, f, s), tab, key, tab, value;
+		// host API. One entry a line: type letter (i, s), tab, key, tab, value;
 		// backslash, tab, CR, LF and lone surrogate halves in keys and values are written as \\ \t \r \n \uXXXX.
 		public static void LoadFile(string path)
 		{
-			filePath = path;
 			values.Clear();
 			if (!File.Exists(path))
 				return;
@@ -50,7 +37,6 @@ namespace UnityEngine
 				switch (parts[0])
 				{
 					case "i": values[key] = int.Parse(text, CultureInfo.InvariantCulture); break;
-					case "f": values[key] = float.Parse(text, CultureInfo.InvariantCulture); break;
 					case "s": values[key] = text; break;
 				}
 			}
@@ -58,13 +44,11 @@ namespace UnityEngine
 
 		public static void SaveFile(string path)
 		{
-			filePath = path;
 			var sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string text = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : kv.Value.ToString();
-				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(text)).Append('\n');
+				string type = kv.Value is int ? "i" : "s";
+				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
 			}
 			File.WriteAllText(path, sb.ToString(), new UTF8Encoding(false));
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Screen: the display size (set by the host, 1280x720 by default), sleep timeout and orientation.
+// Stand-in for Unity's Screen: the display size (1280x720), sleep timeout and orientation.
 namespace UnityEngine
 {
 	public static class Screen
@@ -8,17 +8,11 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 
-		// host API
-		public static void SetSize(int w, int h)
-		{
-			width = w;
-			height = h;
-		}
-
 		// host API: back to 1280x720, system sleep, landscape
 		public static void Reset()
 		{
-			SetSize(1280, 720);
+			width = 1280;
+			height = 720;
 			sleepTimeout = SleepTimeout.SystemSetting;
 			orientation = ScreenOrientation.LandscapeLeft;
 		}

@@ -1,9 +1,8 @@
-// Stand-in for Unity's TextMesh: 3D text in the world, its string and colour.
+// Stand-in for Unity's TextMesh: 3D text in the world, its string.
 namespace UnityEngine
 {
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 }
