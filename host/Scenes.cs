@@ -207,6 +207,7 @@ public static class Scenes
 		pages.PageTransforms.Add(Make("Page2", center.gameObject, 1000f, 0f, 0f).transform);
 		levels.GridLevelsRoot = Make("LevelsGrid", pages.PageTransforms[0].gameObject).AddComponent<UIGrid>();
 		UIScrollBar bar = Make("PageScrollBar", go).AddComponent<UIScrollBar>();
+		view.horizontalScrollBar = bar;
 		GameObject next = Make("NextPageButton", go);
 		NextPageTemplateProperties template = next.AddComponent<NextPageTemplateProperties>();
 		template.SelfMenuButtonHandler = next.AddComponent<NGUI_MenuButtonHandler>();
@@ -260,7 +261,6 @@ public static class Scenes
 			planeManager.PlaneLabels.Add(Label(row, "PlaneName" + i, planeManager.PlaneData[0].GetPlane[i].LocalizedName));
 			planeManager.PlaneIcons.Add(Sprite(row, "PlaneIcon" + i, planeManager.PlaneData[0].GetPlane[i].IconName));
 			planeManager.PlaneLockIcons.Add(Sprite(row, "PlaneLock" + i, "lock"));
-			planeManager.PlaneLockIcons[i].enabled = planeManager.PlaneData[0].GetPlane[i].ReqStars > 0;
 			planeManager.StarReqLabels.Add(Label(row, "PlaneStars" + i, planeManager.PlaneData[0].GetPlane[i].ReqStars.ToString()));
 		}
 		return planes;
@@ -484,7 +484,7 @@ public static class Scenes
 		plane.GoNameInHangareNameUI = "Hangar_" + name;
 		plane.NeedLevelPassedForUnlock = needLevel;
 		select.PlanesList.Add(plane);
-		Make(plane.GoNameInHangareNameUI, hangar.gameObject).SetActive(needLevel == 0);
+		Make(plane.GoNameInHangareNameUI, hangar.gameObject);
 	}
 
 	// ---- levels: each sits under SceneLevelsSwitcher, inactive until Switch picks it ---------------

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -28,5 +29,12 @@ public class HangarPlanesCtrl : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	// CtrlPlayerSelect reads the saved plane in its own Start, so show it a frame later
+	IEnumerator Start()
+	{
+		yield return null;
+		Refresh();
 	}
 }

@@ -194,6 +194,7 @@ public class PlanesSelectWnd : MonoBehaviour
 		HidePopup();
 		HideOkPopup();
 		HangarPlanesCtrl.Instance.Refresh();
+		PlaneManager.Instance.UpdatePlaneMenu();
 		
 		if(CamerasCtrl.Instance)
 		{

@@ -70,6 +70,8 @@ public class MenuTests : MenuTest
 		Assert.Equal(new[] { false, true, false }, marked);
 		Do("wait 2.1");
 		Assert.False(wnd.PlaneSelectOKPopup.activeSelf);
+		Reboot();
+		Assert.Contains("hangar: Hangar_Cessna\n", Do("show"));
 	}
 
 	[Fact]
@@ -130,6 +132,8 @@ public class MenuTests : MenuTest
 		Assert.Equal(0, PlaneManager.Instance.GetSelectedPlane(0));
 		Do("click StarManager.UpdateStarRating 0 0 3", "click PlaneManager.EquipSelectedPlane 0 1");
 		Assert.Equal(1, PlaneManager.Instance.GetSelectedPlane(0));
+		Do("click MainMenu.OnClickSelectPlanes");
+		Assert.Equal(new[] { false, false, true, true }, PlaneManager.Instance.PlaneLockIcons.Select(l => l.enabled).ToArray());
 		Reboot();
 		Assert.Equal(1, PlaneManager.Instance.GetSelectedPlane(0));
 	}
@@ -270,7 +274,6 @@ public class MenuTests : MenuTest
 		Transform pages = WndCtrl.Instance.LevelSelectWndObj.transform.Find("LevelPages");
 		Do("send NGUI_MenuButtonHandler OnClick #2");
 		Assert.Equal(-1000f, pages.localPosition.x);
-		next.ScrollBar.value = 1f;
 		Do("wait 0.1", "send NGUI_MenuButtonHandler OnClick #2");
 		Assert.Equal(UIBasicSprite.Flip.Horizontally, next.BottomArrow.flip);
 		Assert.Equal(0f, pages.localPosition.x);

@@ -30,6 +30,17 @@ public class UICenterOnChild : MonoBehaviour
 		Vector3 targetPos = target.position;
 		Vector3 p = panel.position;
 		panel.position = new Vector3(p.x + centre.x - targetPos.x, p.y + centre.y - targetPos.y, p.z);
+		// the view's horizontal bar follows: 0 on the first active child, 1 on the last
+		UIScrollView view = panel.GetComponent<UIScrollView>();
+		if (view == null || view.horizontalScrollBar == null) return;
+		int index = 0, count = 0;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeSelf) continue;
+			if (child == target) index = count;
+			count++;
+		}
+		view.horizontalScrollBar.value = count > 1 ? (float)index / (count - 1) : 0f;
 	}
 
 	Transform Panel()
