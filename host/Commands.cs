@@ -290,16 +290,20 @@ public static class Commands
 		UISlider slider = t.GetComponent<UISlider>();
 		GUITexture texture = t.GetComponent<GUITexture>();
 		if (label != null && label.enabled)
-			return (label.name == label.text ? label.text : label.name + ": " + label.text)
-				+ (label.color == Color.white ? "" : string.Format(Inv, " (colour {0:0.##} {1:0.##} {2:0.##})", label.color.r, label.color.g, label.color.b));
+			return (label.name == label.text ? label.text : label.name + ": " + label.text) + Colour(label);
 		if (sprite != null && sprite.enabled)
-			return sprite.name + " [" + sprite.spriteName + "]";
+			return sprite.name + " [" + sprite.spriteName + "]" + Colour(sprite);
 		if (texture != null && texture.enabled)
 			return string.Format(Inv, "{0} [texture at {1:0} {2:0} size {3:0} x {4:0}]", texture.name, texture.pixelInset.x, texture.pixelInset.y,
 				texture.pixelInset.width, texture.pixelInset.height);
 		if (slider != null)
 			return string.Format(Inv, "{0} = {1:0.00}", slider.name, slider.value);
 		return null;
+	}
+
+	static string Colour(UIWidget w)
+	{
+		return w.color == Color.white ? "" : string.Format(Inv, " (colour {0:0.##} {1:0.##} {2:0.##})", w.color.r, w.color.g, w.color.b);
 	}
 
 	/// The flying plane: where it is, its speed, altitude, time left and state.

@@ -353,8 +353,13 @@ public static class Scenes
 		tutorial.JoystickUpObj = Label(hints, "HintStickUp", "Pull the stick").gameObject;
 		tutorial.JoystickUpTouchObj = Label(hints, "HintTiltUp", "Tilt back").gameObject;
 		TutorialManager tips = managers.AddComponent<TutorialManager>();
-		for (int i = 0; i < 9; i++)
+		// the level index each hint is for, as Motorcycle_Controller takes them away (-1: none)
+		int[] tipLevels = { 1, 1, 1, -1, 1, -1, 1, 3, 4 };
+		for (int i = 0; i < tipLevels.Length; i++)
+		{
 			tips.Tutorials.Add(Label(hints, "Tip" + i, "Tip " + i).gameObject);
+			tips.TutorialsLevel.Add(tipLevels[i]);
+		}
 		for (int i = 0; i < 3; i++)
 			tips.SuperBottomMessages.Add(Label(hints, "BottomTip" + i, "Warning " + i).gameObject);
 		return play;
@@ -379,8 +384,12 @@ public static class Scenes
 		gear.LeverObject = Sprite(gear.gameObject, "Knob", "gear_knob").gameObject;
 
 		TutorialManager tips = managers.GetComponent<TutorialManager>();
+		// the cockpit's hints are for its tutorial level, index 1
 		for (int i = 0; i < 14; i++)
+		{
 			tips.TutorialsCockpit.Add(Label(hud, "CockpitTip" + i, "Cockpit tip " + i).gameObject);
+			tips.TutorialsCockpitLevel.Add(1);
+		}
 		return hud;
 	}
 
@@ -451,6 +460,9 @@ public static class Scenes
 
 		SceneLevelsSwitcher levels = Make("Levels", world).AddComponent<SceneLevelsSwitcher>();
 		levels.Levels.Add(RingLevel(levels.gameObject, "Level_Rings"));
+		// CtrlTutorial's zones: speed up at the start of the runway, stick up before the first ring
+		Zone(levels.Levels[0].gameObject, "TutorialSpeedUp", 0f, "CtrlTutorial.OnTriggerSpeedUP");
+		Zone(levels.Levels[0].gameObject, "TutorialStickUp", 9f, "CtrlTutorial.OnTriggerJoystickUP");
 		levels.Levels.Add(RaceLevel(levels.gameObject));
 		levels.Levels.Add(PursuitLevel(levels.gameObject));
 		levels.Levels.Add(DropLevel(levels.gameObject));
@@ -592,6 +604,11 @@ public static class Scenes
 		return loop;
 	}
 
+	static void Zone(GameObject level, string name, float z, string method)
+	{
+		Box(Make(name, level, 0f, 1f, z), new Vector3(10f, 2f, 2f), true).gameObject.AddComponent<TriggerZone>().Method = method;
+	}
+
 	static void CpuPath(GameObject level, bool pursuit, float speed, params Vector3[] points)
 	{
 		GameObject path = Make("CpuPath", level);
@@ -607,12 +624,11 @@ public static class Scenes
 	/// triggers; named child colliders are what rings, stars and zones look for.
 	static GameObject MotorPlane(string name, float forwardForce)
 	{
-		GameObject root = PlaneRoot(name);
-		GameObject body = PlaneBody(root, 1f);
+		GameObject body = PlaneBody(name, 1f);
 		Wheel(body, "WheelLeft", -0.6f, 0f);
 		Wheel(body, "WheelRight", 0.6f, 0f);
 		Motorcycle_Controller plane = body.AddComponent<Motorcycle_Controller>();
-		root.AddComponent<OnPlayerInstanced>();
+		body.AddComponent<OnPlayerInstanced>();
 		plane.body = body.GetComponent<Rigidbody>();
 		plane.forwardForce = forwardForce;
 		plane.GroundLayerMask = GroundMask;
@@ -627,14 +643,13 @@ public static class Scenes
 		plane.trail1 = Make("Trail1", body, -2f, 0.5f, 0f);
 		plane.trail2 = Make("Trail2", body, 2f, 0.5f, 0f);
 		plane.FlyEffect = Make("FlyEffect", body);
-		return root;
+		return body;
 	}
 
 	/// The cockpit plane, flown by Cockpit_PlaneScript with its engine, door and throttle lever.
 	static GameObject CockpitPlane(string name)
 	{
-		GameObject root = PlaneRoot(name);
-		GameObject body = PlaneBody(root, 10f);
+		GameObject body = PlaneBody(name, 10f);
 		Wheel(body, "WheelLeft", -0.6f, 0f);
 		Wheel(body, "WheelRight", 0.6f, 0f);
 		Wheel(body, "WheelNose", 0f, 1f);
@@ -649,19 +664,15 @@ public static class Scenes
 		plane.camTargPosForward = body.transform.Find("CamForward");
 		plane.camTargPosReverse = body.transform.Find("CamReverse");
 		plane.camTargPosFirstPerson = body.transform.Find("CamFirstPerson");
-		return root;
+		return body;
 	}
 
-	static GameObject PlaneRoot(string name)
+	/// The plane's root is its body, the Rigidbody that moves, as CtrlPlayerSelect.GetPlayerTransform
+	/// hands it on.
+	static GameObject PlaneBody(string name, float mass)
 	{
-		GameObject root = Engine.Prefab(name);
-		root.tag = "Player";
-		return root;
-	}
-
-	static GameObject PlaneBody(GameObject root, float mass)
-	{
-		GameObject body = Make("Body", root);
+		GameObject body = Engine.Prefab(name);
+		body.tag = "Player";
 		body.layer = PlayerLayer;
 		body.AddComponent<Rigidbody>().mass = mass;
 		body.AddComponent<BodyTrigger>();

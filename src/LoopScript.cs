@@ -28,8 +28,9 @@ public class LoopScript : MonoBehaviour {
 	
 	public void Reset()
 	{
-		// Clearing this makes the next Update register the radar blip again.
+		// Clearing these makes the next Update register the radar blip again and mark the current ring.
 		isSetuped = false;
+		isPrevCurrent = false;
 
         if (isFinishOnAir)
             SetFinishOnAir();

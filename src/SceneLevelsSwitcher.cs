@@ -5,7 +5,7 @@ using System.Linq;
 
 /// <summary>
 /// Holds every level of the world scene; Switch keeps only the requested one active and prepares
-/// its loops, star, CPUs and minimap.
+/// its loops, hints, star, CPUs and minimap.
 /// </summary>
 public class SceneLevelsSwitcher : MonoBehaviour 
 {
@@ -52,6 +52,9 @@ public class SceneLevelsSwitcher : MonoBehaviour
 		{
 			loop.Reset();
 		}
+
+		if(TutorialManager.Instance)
+			TutorialManager.Instance.ShowTutorials(LevelID, modes.ModeInfo[modes.CurrentGamemode].PlaneType);
 
 		SpawnStar();
 

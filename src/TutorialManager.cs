@@ -13,6 +13,26 @@ public class TutorialManager : MonoBehaviour
 	public List<GameObject> TutorialsCockpit = new List<GameObject>();
 	public List<GameObject> SuperBottomMessages = new List<GameObject>();
 
+	// the level each hint of Tutorials and TutorialsCockpit belongs to (-1: none)
+	public List<int> TutorialsLevel = new List<int>();
+	public List<int> TutorialsCockpitLevel = new List<int>();
+
+	/// <summary>
+	/// A level starts: the hints of that level and of the mode's plane type show, the others hide.
+	/// </summary>
+	public void ShowTutorials(int Level, int Type)
+	{
+		ClearTutorials(-1);
+
+		List<GameObject> list = Type == 2 ? TutorialsCockpit : Tutorials;
+		List<int> levels = Type == 2 ? TutorialsCockpitLevel : TutorialsLevel;
+		for(int i = 0; i < list.Count && i < levels.Count; i++)
+		{
+			if(list[i] && levels[i] == Level)
+				list[i].SetActive(true);
+		}
+	}
+
 	public void RemoveTutorial(int TutorialID, int Type = 1)
 	{
 		Hide(Type == 2 ? TutorialsCockpit : Tutorials, TutorialID);

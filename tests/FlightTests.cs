@@ -176,13 +176,14 @@ public class FlightTests : GameTest
 	[Fact]
 	public void HintsShowOnTheirTriggersAndGoAsThePlayerLearns()
 	{
+		// the ring course's zones: speed up at the start of the runway, stick up before the first ring
 		Play(1);
 		CtrlTutorial hints = CtrlTutorial.Instance;
 		GamePlayLineMessagesCtrl line = GamePlayLineMessagesCtrl.Instance;
-		Do("click CtrlTutorial.OnTriggerSpeedUP");
+		Do("wait 0.1");
 		Assert.True(hints.SpeedUpObj.activeSelf);
 		Assert.Equal("Throttle up to build speed!", line.MessageLabel.text);
-		Do("click CtrlTutorial.OnTriggerJoystickUP");
+		Do("slider 1", "wait 7");
 		Assert.True(!hints.SpeedUpObj.activeSelf && hints.JoystickUpObj.activeSelf);
 		Assert.Equal("Pull the flight stick down to take off!", line.MessageLabel.text);
 		Do("wait 5.1");
@@ -191,12 +192,13 @@ public class FlightTests : GameTest
 		Do("wait 5");
 		Assert.False(line.MessageRoot.activeSelf);
 
-		// level 2 teaches the throttle: its first hint goes once the plane rolls at 0.6 throttle
+		// level 2 teaches the throttle: its hints show, its first goes once the plane rolls at 0.6 throttle
 		PlayerPrefs.SetInt("LastUnlockedLevel", 1);
 		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickExit");
 		Do("click LevelSelectGridOneItem.OnItemClick #2", "wait 11");
 		GameObject first = TutorialManager.Instance.Tutorials[0];
-		first.SetActive(true);
+		Assert.True(first.activeSelf && TutorialManager.Instance.Tutorials[6].activeSelf);
+		Assert.False(TutorialManager.Instance.Tutorials[7].activeSelf);
 		Do("slider 0.5", "wait 3");
 		Assert.True(first.activeSelf);
 		Do("slider 0.6", "wait 0.5");

@@ -70,6 +70,10 @@ public class MissionRuleTests : GameTest
 		Assert.Equal(Color.yellow, radar.BlipData[radar.GetBlipID(2)].BlipObject.GetComponent<UISprite>().color);
 		Assert.Equal(Color.gray, radar.BlipData[radar.GetBlipID(1)].BlipObject.GetComponent<UISprite>().color);
 		Assert.Equal(Color.green, radar.BlipData[radar.GetBlipID(0)].BlipObject.GetComponent<UISprite>().color);
+
+		// a restart before ring 0 is passed marks it again
+		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickRestart", "wait 1");
+		Assert.Equal(Color.green, radar.BlipData[radar.GetBlipID(0)].BlipObject.GetComponent<UISprite>().color);
 	}
 
 	[Fact]

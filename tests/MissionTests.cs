@@ -98,6 +98,8 @@ public class MissionTests : GameTest
 		Do("click GamePlayWnd.OnClickedDrop", "wait 4");
 		Assert.Contains("Log: ShowWaterGetter", Log);
 		Assert.True(pivot.activeSelf);
+		Transform cam = pivot.GetComponentInChildren<Camera>().transform;
+		Assert.True(Vector3.Dot(cam.forward, (Motorcycle_Controller.Instance.transform.position - cam.position).normalized) > 0.99f);
 		Assert.Contains("Cargo(Clone)", Do("show"));
 		Assert.Contains("WaterDropEffect(Clone)", Do("show"));
 
