@@ -37,7 +37,8 @@ public class SceneLevelsSwitcher : MonoBehaviour
 		yield return null;
 
 		GamemodeManager modes = GamemodeManager.Instance;
-		List<OneLevelSettings> levels = modes.ModeInfo[modes.CurrentGamemode].PlaneType == 2 ? CockpitLevels : Levels;
+		int planeType = modes.ModeInfo[modes.CurrentGamemode].PlaneType;
+		List<OneLevelSettings> levels = planeType == 2 ? CockpitLevels : Levels;
 
 		// every level off first, so that the chosen one starts afresh even when it was on
 		foreach(OneLevelSettings level in Levels.Concat(CockpitLevels))
@@ -54,7 +55,7 @@ public class SceneLevelsSwitcher : MonoBehaviour
 		}
 
 		if(TutorialManager.Instance)
-			TutorialManager.Instance.ShowTutorials(LevelID, modes.ModeInfo[modes.CurrentGamemode].PlaneType);
+			TutorialManager.Instance.ShowTutorials(LevelID, planeType);
 
 		SpawnStar();
 
