@@ -353,13 +353,8 @@ public static class Scenes
 		tutorial.JoystickUpObj = Label(hints, "HintStickUp", "Pull the stick").gameObject;
 		tutorial.JoystickUpTouchObj = Label(hints, "HintTiltUp", "Tilt back").gameObject;
 		TutorialManager tips = managers.AddComponent<TutorialManager>();
-		// the level index each hint is for, as Motorcycle_Controller takes them away (-1: none)
-		int[] tipLevels = { 1, 1, 1, -1, 1, -1, 1, 3, 4 };
-		for (int i = 0; i < tipLevels.Length; i++)
-		{
+		for (int i = 0; i < 9; i++)
 			tips.Tutorials.Add(Label(hints, "Tip" + i, "Tip " + i).gameObject);
-			tips.TutorialsLevel.Add(tipLevels[i]);
-		}
 		for (int i = 0; i < 3; i++)
 			tips.SuperBottomMessages.Add(Label(hints, "BottomTip" + i, "Warning " + i).gameObject);
 		return play;
@@ -384,12 +379,8 @@ public static class Scenes
 		gear.LeverObject = Sprite(gear.gameObject, "Knob", "gear_knob").gameObject;
 
 		TutorialManager tips = managers.GetComponent<TutorialManager>();
-		// the cockpit's hints are for its tutorial level, index 1
 		for (int i = 0; i < 14; i++)
-		{
 			tips.TutorialsCockpit.Add(Label(hud, "CockpitTip" + i, "Cockpit tip " + i).gameObject);
-			tips.TutorialsCockpitLevel.Add(1);
-		}
 		return hud;
 	}
 
@@ -466,12 +457,17 @@ public static class Scenes
 		levels.Levels.Add(RaceLevel(levels.gameObject));
 		levels.Levels.Add(PursuitLevel(levels.gameObject));
 		levels.Levels.Add(DropLevel(levels.gameObject));
+		// each level's hints are those that Motorcycle_Controller / Cockpit_PlaneScript take away on it
+		levels.Levels[1].TutorialIDs.AddRange(new[] { 0, 1, 2, 4, 6 });
+		levels.Levels[3].TutorialIDs.Add(7);
+		int[][] cockpitHints = { new int[0], new[] { 0, 1, 2, 5, 6, 8, 10, 11, 12, 13 }, new[] { 0, 1, 2, 5, 6, 10, 11, 12, 13 }, new[] { 0, 1, 2 } };
 		// the cockpit modes fly ring courses of their own, with the cockpit plane
 		for (int i = 0; i < LevelCount; i++)
 		{
 			OneLevelSettings cockpit = RingLevel(levels.gameObject, "Level_CockpitRings" + i);
 			cockpit.ISNeedSpecificPlane = true;
 			cockpit.SpecificPlane = airliner;
+			cockpit.TutorialIDs.AddRange(cockpitHints[i]);
 			levels.CockpitLevels.Add(cockpit);
 		}
 	}

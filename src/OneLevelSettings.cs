@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// One level under SceneLevelsSwitcher: where the player and the star start, and whether the level
-/// forces a plane or a start in flight.
+/// forces a plane or a start in flight, and which TutorialManager hints (by id) it shows at its start.
 /// </summary>
 public class OneLevelSettings : MonoBehaviour 
 {
@@ -13,4 +14,6 @@ public class OneLevelSettings : MonoBehaviour
 
 	public Transform PlayerStart;
 	public Transform StarPlace;
+
+	public List<int> TutorialIDs = new List<int>();
 }

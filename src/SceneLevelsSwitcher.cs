@@ -55,7 +55,7 @@ public class SceneLevelsSwitcher : MonoBehaviour
 		}
 
 		if(TutorialManager.Instance)
-			TutorialManager.Instance.ShowTutorials(LevelID, planeType);
+			TutorialManager.Instance.ShowTutorials(CurentLevel.TutorialIDs, planeType);
 
 		SpawnStar();
 

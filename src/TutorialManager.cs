@@ -13,23 +13,18 @@ public class TutorialManager : MonoBehaviour
 	public List<GameObject> TutorialsCockpit = new List<GameObject>();
 	public List<GameObject> SuperBottomMessages = new List<GameObject>();
 
-	// the level each hint of Tutorials and TutorialsCockpit belongs to (-1: none)
-	public List<int> TutorialsLevel = new List<int>();
-	public List<int> TutorialsCockpitLevel = new List<int>();
-
 	/// <summary>
-	/// A level starts: the hints of that level and of the mode's plane type show, the others hide.
+	/// A level starts: its hints (OneLevelSettings.TutorialIDs) of the mode's plane type show, the others hide.
 	/// </summary>
-	public void ShowTutorials(int Level, int Type)
+	public void ShowTutorials(List<int> TutorialIDs, int Type)
 	{
 		ClearTutorials(-1);
 
 		List<GameObject> list = Type == 2 ? TutorialsCockpit : Tutorials;
-		List<int> levels = Type == 2 ? TutorialsCockpitLevel : TutorialsLevel;
-		for(int i = 0; i < list.Count && i < levels.Count; i++)
+		foreach(int ID in TutorialIDs)
 		{
-			if(list[i] && levels[i] == Level)
-				list[i].SetActive(true);
+			if(ID >= 0 && ID < list.Count && list[ID])
+				list[ID].SetActive(true);
 		}
 	}
 

@@ -203,6 +203,15 @@ public class FlightTests : GameTest
 		Assert.True(first.activeSelf);
 		Do("slider 0.6", "wait 0.5");
 		Assert.False(first.activeSelf);
+
+		// cockpit level 3 shows the hints that Cockpit_PlaneScript takes away there
+		PlayerPrefs.SetInt("LastUnlockedLevel", 2);
+		Do("click GamePlayWnd.OnClickedPause", "click PauseWnd.OnClickExit", "click GamemodeManager.SetMode 1");
+		Do("click LevelSelectGridOneItem.OnItemClick #3", "wait 4");
+		GameObject cockpitFirst = TutorialManager.Instance.TutorialsCockpit[0];
+		Assert.True(cockpitFirst.activeSelf);
+		Do("click Cockpit_PlaneScript.SetEngine true", "wait 1.5");
+		Assert.False(cockpitFirst.activeSelf);
 	}
 
 	[Fact]
