@@ -23,14 +23,13 @@ public class TutorialManager : MonoBehaviour
 		List<GameObject> list = Type == 2 ? TutorialsCockpit : Tutorials;
 		foreach(int ID in TutorialIDs)
 		{
-			if(ID >= 0 && ID < list.Count && list[ID])
-				list[ID].SetActive(true);
+			SetShown(list, ID, true);
 		}
 	}
 
 	public void RemoveTutorial(int TutorialID, int Type = 1)
 	{
-		Hide(Type == 2 ? TutorialsCockpit : Tutorials, TutorialID);
+		SetShown(Type == 2 ? TutorialsCockpit : Tutorials, TutorialID, false);
 	}
 
 	// -1 hides every hint and bottom message
@@ -48,14 +47,14 @@ public class TutorialManager : MonoBehaviour
 
 	public void RemoveSuperBottomMessage(int MessageID)
 	{
-		Hide(SuperBottomMessages, MessageID);
+		SetShown(SuperBottomMessages, MessageID, false);
 	}
 
 	// ids with no hint object are skipped
-	void Hide(List<GameObject> list, int ID)
+	void SetShown(List<GameObject> list, int ID, bool Shown)
 	{
 		if(ID >= 0 && ID < list.Count && list[ID])
-			list[ID].SetActive(false);
+			list[ID].SetActive(Shown);
 	}
 
 	void HideAll(List<GameObject> list)
