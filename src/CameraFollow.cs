@@ -128,7 +128,7 @@ public class CameraFollow : MonoBehaviour {
 				neededLook.y,
 				neededLook.z));
 		}
-		else if (!isMenuMode)
+		else if (!isMenuMode && GamemodeManager.Instance.CurrentGamemode >= 0)
 		{
 			const int plane_ground = 1, plane_cockpit = 2;
 			if (GamemodeManager.Instance.ModeInfo[GamemodeManager.Instance.CurrentGamemode].PlaneType == plane_ground && Motorcycle_Controller.Instance != null)

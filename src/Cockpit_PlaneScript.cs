@@ -454,7 +454,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 		UpdateAudioPitch();
 
 		// No Controls, give back right now!
-		if (!isControllable) {
+		if (!isControllable && !crashed) {
 			GivePlayerControl();
 		}
 

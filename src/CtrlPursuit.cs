@@ -8,13 +8,9 @@ public class CtrlPursuit : MonoBehaviour
      public static CtrlPursuit Ins;
 
      public float MinimumDistance = 100.0f;
-     public float MinimumForWarning = 90.0f;
+     public float MinimumForWarning = 110.0f;
      public float MaximumDistance = 1000.0f;
-     /// <summary>
-     /// With these defaults MaximumForWarning (90) is below MinimumDistance (100), so any legal
-     /// distance also raises the left warning.
-     /// </summary>
-     public float MaximumForWarning =90.0f;
+     public float MaximumForWarning =900.0f;
      public float OptimalAutoDistance;
      public float CurrentDistance;
      public bool IsNowPursuotMission;

@@ -23,8 +23,7 @@ public class CtrlSnd : MonoBehaviour {
 
 
     /// <summary>
-    /// Sets the global listener volume to 0, and EnableAllSounds does not restore it, so
-    /// re-enabling stays silent.
+    /// Sets the global listener volume to 0; EnableAllSounds brings it back to full.
     /// </summary>
     public void DisableAllSounds() {
         AudioListener.pause = true;
@@ -33,6 +32,7 @@ public class CtrlSnd : MonoBehaviour {
 
     public void EnableAllSounds() {
         AudioListener.pause=false;
+        AudioListener.volume = 1;
     }
 
     /// <summary>

@@ -13,19 +13,19 @@ public class DropButtonShowTrigger : MonoBehaviour
 
 		Debug.Log("touched by = "+other.name);
 
-		// Only these four collider names count as the player; any other collider still sets
-		// isTouched and blocks later entries until exit or the reset.
+		// Only these four collider names count as the player; any other collider is ignored.
 		if(other.name =="crashSolid" || other.name=="crashTrigger" || other.name =="camTargPos" || other.name=="camTargPosUP")
 		{
 			if(GamePlayWnd.Instance)
 				GamePlayWnd.Instance.ShowDropButton(true);		
+
+			isTouched=true;
+
+			// Ten seconds after the player's entry the flag clears and the drop button hides, even
+			// if the player is still inside. A new entry starts the ten seconds afresh.
+			StopAllCoroutines();
+			StartCoroutine(Reset());
 		}
-
-		isTouched=true;
-
-		// Ten seconds after the first entry the flag clears and the drop button hides, even if the
-		// player is still inside.
-		StartCoroutine(Reset());
 	}
 
 
@@ -45,7 +45,7 @@ public class DropButtonShowTrigger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fixed 10-second wait; each entry starts its own coroutine and none is ever stopped.
+	/// Fixed 10-second wait; each entry stops the one before.
 	/// </summary>
 	IEnumerator Reset()
 	{

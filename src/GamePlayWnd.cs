@@ -481,14 +481,13 @@ public class GamePlayWnd : MonoBehaviour {
     /// </summary>
     public void ShowBrakes(bool isShow)
     {
-        if (RootOfBrakesObj != null)
+        // Only showing sets the root; hiding leaves it to HideBrakeDelayed.
+        if (RootOfBrakesObj != null && isShow)
         {
             RootOfBrakesObj.SetActive(isShow);
         }
 
 
-        // RootOfBrakesObj has just been set inactive here, so the activeSelf check in
-        // HideBrakeDelayed returns early when the object exists.
         if (!isShow)
         {
             HideBrakeDelayed();

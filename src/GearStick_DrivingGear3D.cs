@@ -104,7 +104,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
     public void ResetPosition()
     {        
-        CurPos = DefaultPercent;
+        CurPos = DefaultPercent * MoveDistance;
         // instantly snap back to the resting position
         SetPosition(CurPos);
     }
@@ -120,6 +120,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 
         // check movement against the joystick offset clamp
         Position = new Vector2(Mathf.Clamp(Position.x, 0, MoveDistance), 0);
+        CurPos = Position;
 
         // store information about how far the joystick has moved
         this.PercentMovement = new Vector2(Position.x / MoveDistance, 0);

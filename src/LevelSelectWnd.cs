@@ -11,8 +11,7 @@ public class LevelSelectWnd : MonoBehaviour
     public GameObject LevelOneItem;
 
     /// <summary>
-    /// Rebuilds the whole grid each time the window is shown; old items are only deactivated by
-    /// CleanUpCHilds.
+    /// Rebuilds the whole grid each time the window is shown; CleanUpCHilds removes the old items.
     /// </summary>
     public void RefreshValues()
     {
@@ -144,10 +143,12 @@ public class LevelSelectWnd : MonoBehaviour
 
     void CleanUpCHilds()
     {
-        // Deactivated children remain children of the grid; GridLevelsRoot must be assigned.
+        // Deactivated at once, so the grid places the new items from the start, and destroyed at
+        // the end of the frame; GridLevelsRoot must be assigned.
         foreach (Transform child in GridLevelsRoot.transform)
         {
             child.gameObject.SetActive(false);
+            Destroy(child.gameObject);
         }
     }
 

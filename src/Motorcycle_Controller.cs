@@ -312,6 +312,7 @@ public class Motorcycle_Controller : MonoBehaviour
 		else {
 			Debug.LogError("The Motorcycle_Controller script was created mulitple times!");
 			Destroy(this.gameObject);
+			return;
 		}
 
 		if (GamePlayWnd.Instance) GamePlayWnd.Instance.Reset();
@@ -392,7 +393,7 @@ public class Motorcycle_Controller : MonoBehaviour
 	public void OnCrash(GameObject crashedInto = null)
     {
         if (CtrlSnd.Instance) CtrlSnd.Instance.PlayPlayerCrush();
-        if (CtrlEffects.Instance) CtrlEffects.Instance.PlayerCrush(CameraFollow.Instance.CameraLookAt.position);
+        if (CtrlEffects.Instance) CtrlEffects.Instance.PlayerCrush(body.transform.position);
         isPlayerLive = false;        
         // Sound, effects and isPlayerLive update on every call. Analytics and the crash count run
         // only on the first crash while controllable.
@@ -680,9 +681,8 @@ public class Motorcycle_Controller : MonoBehaviour
 
          UpdateAudioPitch();
 
-        // Control is handed over on the first unblocked physics step, even after a crash, because
-        // GivePlayerControl sets isControllable back to true.
-        if (!isControllable)
+        // Control is handed over on the first unblocked physics step, but not after a crash.
+        if (!isControllable && !crashed)
             GivePlayerControl();
 
         if (isControllable && !BodyTrigger.Instance.finished && !crashed)

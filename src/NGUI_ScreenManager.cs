@@ -140,6 +140,7 @@ public class NGUI_ScreenManager : MonoBehaviour
                 break;
                 
 			case "Ingame":
+                CurrentScreen = Ingame;
                 break;
 
 			case "MainMenu":

@@ -79,10 +79,11 @@ public class PlanesSelectWnd : MonoBehaviour
 	private IEnumerator CleanUpCHilds()
 	{
 		int count = 0;
-		// Old items are only deactivated, not destroyed. They stay under the grid root.
+		// Old items are deactivated at once and destroyed at the end of the frame.
 		foreach(Transform oneChild in GridPlanesRoot.transform)
 		{
 			oneChild.gameObject.SetActive(false);
+			Destroy(oneChild.gameObject);
 			count++;
 		}
 		

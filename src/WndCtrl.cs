@@ -151,7 +151,8 @@ public class WndCtrl : MonoBehaviour
 	public void HideGameplayUItemprary(float timeSecs)
 	{
 		Debug.Log("WndCTrl: HideGameplayUItemprary after secs="+timeSecs);
-		// Hides the gameplay window now and shows it again after timeSecs.
+		// Hides the gameplay window now and shows it again after timeSecs, unless another window
+		// takes over first (HideAll stops the wait).
 		StartCoroutine(HideUI(timeSecs));
 	}
 	
@@ -194,6 +195,7 @@ public class WndCtrl : MonoBehaviour
 	private void HideAll()
 	{
 		Debug.Log("WndCTrl:HideAll");
+		StopAllCoroutines();
 		
 		ShowWnd(this.StartAppWndObj.gameObject, false);
 		ShowWnd(this.SettingsControlsWndObj.gameObject, false);

@@ -133,9 +133,10 @@ public class FlightTests : GameTest
 	[Fact]
 	public void RollingOntoTheCliffsCrashesAndRetryStartsAfresh()
 	{
+		// the gameplay window, hidden for a while, stays away once the failed window is up
 		Play(1);
-		Do("slider 1", "wait 30");
-		Assert.True(Shown(WndCtrl.Instance.LevelFailedWndObj));
+		Do("slider 1", "click WndCtrl.HideGameplayUItemprary 27", "wait 30");
+		Assert.True(Shown(WndCtrl.Instance.LevelFailedWndObj) && !Shown(WndCtrl.Instance.GamePlayWndObj));
 		Assert.False(GamemodeManager.Instance.IsPlaying);
 		Assert.True(Motorcycle_Controller.Instance == null);
 		Assert.Equal(1, Persistent.Instance.TotalCrashesWithoutVictory);
@@ -149,6 +150,10 @@ public class FlightTests : GameTest
 		Assert.Equal(0, Persistent.Instance.CurrentLoopID);
 		Assert.True(SceneLevelsSwitcher.Ins.CurentLevel.GetComponentsInChildren<LoopScript>()[0].Red.activeSelf);
 		Assert.Equal(2, StarManager.Instance.SaveData[0].LevelData[0].LevelAttempts);
+
+		// a second crash call spawns its effect at the wreck as the first did
+		Do("wait 1", "click Motorcycle_Controller.OnCrash", "click Motorcycle_Controller.OnCrash");
+		Assert.Contains(" CrashEffect(Clone) x2 ", Do("show"));
 	}
 
 	[Fact]
@@ -241,6 +246,10 @@ public class FlightTests : GameTest
 		Assert.Equal(from.x + 10f, map.transform.position.x, 1);
 		Do("touch 540 360 740 360", "wait 0.02", "touch 440 360 840 360", "wait 0.02", "touch none");
 		Assert.Equal(25f, map.orthographicSize, 1);
+
+		// in first person with no mode picked the camera still follows
+		Do("click CameraFollow.SetFirstPersonView", "click GamemodeManager.SetMode -1", "wait 0.1");
+		Assert.DoesNotContain(Log, line => line.Contains("CameraFollow.FixedUpdate"));
 	}
 
 	[Fact]
@@ -263,6 +272,8 @@ public class FlightTests : GameTest
 		Assert.True(snd.SndLevelFail.isPlaying);
 		Do("click LevelFailedWnd.OnClickedMainMenu");
 		Assert.True(snd.SndMenuMusic.isPlaying);
+		Do("click CtrlSnd.DisableAllSounds", "click CtrlSnd.EnableAllSounds");
+		Assert.True(!AudioListener.pause && AudioListener.volume == 1f);
 	}
 
 	/// Runs up to the seconds in steps of 0.1 s and tells whether the sound was heard meanwhile.

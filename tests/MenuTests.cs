@@ -83,6 +83,11 @@ public class MenuTests : MenuTest
 		Assert.Equal(4, items.Length);
 		Assert.True(items[0].Star_2_ON.enabled && !items[0].Star_3_ON.enabled && !items[0].isLocked && items[0].LastUnlockedSprite.gameObject.activeSelf);
 		Assert.True(items[1].isLocked && !items[1].Star_1_OFF.gameObject.activeSelf && !items[1].LastUnlockedSprite.gameObject.activeSelf);
+		// opened again, the window keeps one item a level
+		Do("click LevelSelectWnd.OnClickMainMenu");
+		OpenLevels();
+		Do("wait 0.1");
+		Assert.Equal(4, WndCtrl.Instance.LevelSelectWndObj.GridLevelsRoot.gameObject.GetComponentsInChildren<LevelSelectGridOneItem>(true).Length);
 
 		Do("click LevelSelectGridOneItem.OnItemClick", "wait 2.5");
 		Assert.Contains("Log: AdMob_Manager: interstitial shown", Log);

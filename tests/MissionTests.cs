@@ -190,6 +190,9 @@ public class MissionTests : GameTest
 
 		Do("send GearStick_DrivingGear3D OnClick");
 		Assert.False(ControlManager.Instance.IsGearForward);
+		// a short drag back goes on from where the click put the lever
+		Do("send GearStick_DrivingGear3D OnDrag -10 0", "send GearStick_DrivingGear3D OnDragEnd");
+		Assert.False(ControlManager.Instance.IsGearForward);
 
 		// gear up on the ground: the low-altitude light flashes after 3 s
 		GameObject light = CockpitLightManager.Instance.Lights[0];
