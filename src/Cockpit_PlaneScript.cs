@@ -1120,11 +1120,11 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 		
 		dampenPlane();
 
-		float height = Mathf.Clamp(Mathf.Pow(enginePercent, 4f), 0.2f, 0.45f);
-		float yaw=(Persistent.Instance.isAccelerometerControls ? 0.1f : 0.1f) * height,
-		roll=(Persistent.Instance.isAccelerometerControls ? 0.15f : 0.15f) * height,
-		pitch=(Persistent.Instance.isAccelerometerControls ? 0.15f : 0.1f) * height;
-		bool noInput=false, noInput2=false, left=false, noInput4=false;
+		float effectAmount = Mathf.Clamp(Mathf.Pow(enginePercent, 4f), 0.2f, 0.45f);
+		float yaw=(Persistent.Instance.isAccelerometerControls ? 0.1f : 0.1f) * effectAmount,
+		roll=(Persistent.Instance.isAccelerometerControls ? 0.15f : 0.15f) * effectAmount,
+		pitch=(Persistent.Instance.isAccelerometerControls ? 0.15f : 0.1f) * effectAmount;
+		bool pitchingUp=false, pitchingDown=false, left=false, right=false;
 
 		// Any non-empty wheel list must have at least three wheels, because index 2 is reset to
 		// straight here.
@@ -1158,7 +1158,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 			}
 			if (ControlManager.Instance.RightPressed) {
 				if (!left) {
-					noInput4 = true;
+					right = true;
 				}
 				
 				if (!onGround) {
@@ -1179,7 +1179,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 			if (ControlManager.Instance.UpPressed && !onGround && ControlManager.Instance.IsGearForward) {
 				// Nose-down input stops once pitch reaches 35°.
 				if (getPitchDegrees()<35) {
-					noInput2 = true;
+					pitchingDown = true;
 					body.angularVelocity += Quaternion.identity * (body.transform.right * pitch * ControlManager.Instance.VertAmount);
 				}
 			}
@@ -1192,12 +1192,12 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 					// ×0.5 at 4000, with a floor of 0.2.
 					float altitudeScale = altitude >= 2000 ? Mathf.Clamp(2000 / altitude, 0.2f, 1f) : 1f;
 					if (getPitchDegrees() > (-35 * (forwardSpeed/maxSpeed) + (0.5f - (forwardSpeed/maxSpeed))*35) * altitudeScale) {
-						noInput = true;
+						pitchingUp = true;
 						body.angularVelocity += Quaternion.identity * (body.transform.right * - pitch * ControlManager.Instance.VertAmount * (forwardSpeed/maxSpeed)/2 * altitudeScale);
 					}
 				} else {
 					if (getPitchDegrees() > (-35 * (forwardSpeed/maxSpeed))) {
-						noInput = true;
+						pitchingUp = true;
 						body.angularVelocity += Quaternion.identity * (body.transform.right * - pitch/2 * ControlManager.Instance.VertAmount);
 					}
 				}
@@ -1205,7 +1205,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 
 			// Without roll input, the plane levels itself once beyond ±2°. In the air the leveling
 			// scales with speed ratio.
-			if (!left && !noInput4) {
+			if (!left && !right) {
 				float rollDeg = getRollDegrees();
 				float forwardPercentage = forwardSpeed/maxSpeed;
 				if (rollDeg < -2 || rollDeg > 2) {
@@ -1216,7 +1216,7 @@ public class Cockpit_PlaneScript : MonoBehaviour {
 				}
 			}
 
-			if (!noInput && !noInput2) {
+			if (!pitchingUp && !pitchingDown) {
 				float pitchDeg = getPitchDegrees();
 				float pitchAmount = forwardSpeed/maxSpeed*2;
 				// Without pitch input, the nose returns toward level. Airborne below a quarter of

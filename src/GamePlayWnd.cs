@@ -351,11 +351,11 @@ public class GamePlayWnd : MonoBehaviour {
     #region    //   Refresh state  - show or hide   joystick component
 
     /// <summary>
-    /// With no GameData the joystick is shown, since b_active stays false.
+    /// With no GameData the joystick is shown, since hideJoystick stays false.
     /// </summary>
     void RefreshNeedShowJoystick()
     {
-        bool b_active = false;
+        bool hideJoystick = false;
             
         if (GameData.Instance) {
             #region --- - if Control scheme == 2 the joystick is hidden, in other schemes it is shown.
@@ -364,25 +364,24 @@ public class GamePlayWnd : MonoBehaviour {
             // Control scheme 2 is the only one that hides the joystick.
             if (control == 2)
             {
-                b_active = true;
+                hideJoystick = true;
             }
             else
             {
-                b_active = false;
+                hideJoystick = false;
             }
             #endregion
         }
         else { 
             Debug.LogError("object message");
-            b_active = false;
+            hideJoystick = false;
         }
 
 
 
         if (JoystickRootObj)
         {
-            // b_active means "hide", so the joystick object gets its inverse.
-            JoystickRootObj.SetActive(!b_active);
+            JoystickRootObj.SetActive(!hideJoystick);
         }
         else Debug.LogError("JoystickRootObj == null");
     }

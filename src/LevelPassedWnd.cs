@@ -115,9 +115,9 @@ public class LevelPassedWnd : MonoBehaviour
         int plainUnlockNeedStars_1 = 0;
         int plainUnlockNeedStars_2 = 0;
         int plainUnlockNeedStars_3 = 0;
-        int regim = GamemodeManager.Instance.CurrentGamemode;
+        int mode = GamemodeManager.Instance.CurrentGamemode;
 
-        List<PlaneInfo> planes = PlaneManager.Instance.PlaneData[regim].GetPlane;
+        List<PlaneInfo> planes = PlaneManager.Instance.PlaneData[mode].GetPlane;
 
         plainUnlockNeedStars_1 = planes[1].ReqStars;
         plainUnlockNeedStars_2 = planes[2].ReqStars;

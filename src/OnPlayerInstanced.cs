@@ -15,9 +15,9 @@ public class OnPlayerInstanced : MonoBehaviour
 	void SetToPursuiotModule()
 	{
 
-		Rigidbody cpuRigid = GetComponentInChildren<Rigidbody>();
-		if(CtrlPursuit.Ins && cpuRigid)
-			CtrlPursuit.Ins.SetPlayer(cpuRigid.gameObject);
+		Rigidbody playerRigid = GetComponentInChildren<Rigidbody>();
+		if(CtrlPursuit.Ins && playerRigid)
+			CtrlPursuit.Ins.SetPlayer(playerRigid.gameObject);
 		else
 			Debug.LogError("trlPursuit.Ins && Rigidbody  == NULL");
 	}

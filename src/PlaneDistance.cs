@@ -25,9 +25,9 @@ public class PlaneDistance : MonoBehaviour
             }
         }
 
-        float temp = Vector3.Distance(Motorcycle_Controller.Instance.body.position, transform.position);
+        float distance = Vector3.Distance(Motorcycle_Controller.Instance.body.position, transform.position);
 
         // Rounded to whole metres with Mathf.RoundToInt, so 12.5 shows "12m" and 13.5 shows "14m".
-        SelfMesh.text = Mathf.RoundToInt(temp).ToString() + "m";
+        SelfMesh.text = Mathf.RoundToInt(distance).ToString() + "m";
     }
 }

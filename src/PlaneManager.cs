@@ -297,15 +297,15 @@ public class PlaneManager : MonoBehaviour
 				// here.
 				var iterationCount = Mathf.CeilToInt((float)(encryptedSaveData.Length / iterationStep));
 
-				var sbETestos = new StringBuilder(encryptedSaveData);
+				var sbDecryptedData = new StringBuilder(encryptedSaveData);
 				for (int i = 0; i < iterationCount; ++i)
 				{
 					// XOR undoes itself, so this loop must use exactly the same step and count as
 					// SaveGameState.
-					sbETestos[i * iterationStep] = System.Convert.ToChar(encryptedSaveData[i * iterationStep] ^ System.Convert.ToChar(EncryptionKey[i * iterationStep % EncryptionKey.Length]));
+					sbDecryptedData[i * iterationStep] = System.Convert.ToChar(encryptedSaveData[i * iterationStep] ^ System.Convert.ToChar(EncryptionKey[i * iterationStep % EncryptionKey.Length]));
 				}
 
-				var decryptedData = sbETestos.ToString();
+				var decryptedData = sbDecryptedData.ToString();
 
 				if (decryptedData != string.Empty)
 				{
@@ -382,13 +382,13 @@ public class PlaneManager : MonoBehaviour
 					var iterationStep = dataToEncrypt.Length < this.IterationLimit ? 1 : Mathf.FloorToInt(dataToEncrypt.Length / this.IterationLimit);
 					var iterationCount = Mathf.CeilToInt((float)(dataToEncrypt.Length / iterationStep));
 
-					var sbEncryptedDataos = new StringBuilder(dataToEncrypt);					
+					var sbEncryptedData = new StringBuilder(dataToEncrypt);					
 					for (int i = 0; i < iterationCount; ++i)
 					{
-						sbEncryptedDataos[i * iterationStep] = System.Convert.ToChar(dataToEncrypt[i * iterationStep] ^ System.Convert.ToChar(EncryptionKey[i * iterationStep % EncryptionKey.Length]));
+						sbEncryptedData[i * iterationStep] = System.Convert.ToChar(dataToEncrypt[i * iterationStep] ^ System.Convert.ToChar(EncryptionKey[i * iterationStep % EncryptionKey.Length]));
 					}
 
-					var encryptedData = sbEncryptedDataos.ToString();
+					var encryptedData = sbEncryptedData.ToString();
 					encryptedData = WWW.EscapeURL(encryptedData);
 
 					PlayerPrefs.SetString("PlaneManagerSaveData", encryptedData);
