@@ -43,17 +43,15 @@ public class CtrlCpuPlayer : MonoBehaviour
             Debug.Log("levelSettings == null");
             return false;
         }
-        CpuLevelSettings sit = levelSettings;
-        List<CPUwaypoint> cpw = sit.CPUwaypoints;
-        int num1 = -1;
-        foreach (CPUwaypoint ccc in cpw){
-            num1++;
-            if(ccc.CPUPoint==null){
-                Debug.LogError("point.CPUPoint == null  num = "+num1);
+        int index = -1;
+        foreach (CPUwaypoint point in levelSettings.CPUwaypoints){
+            index++;
+            if(point.CPUPoint==null){
+                Debug.LogError("point.CPUPoint == null  num = "+index);
                 return false;
             }
-            if(ccc.lerpSpeed==0){
-                Debug.LogError("point.lerpSpeed == 0 num = "+num1);
+            if(point.lerpSpeed==0){
+                Debug.LogError("point.lerpSpeed == 0 num = "+index);
                 return false;
             }
         }

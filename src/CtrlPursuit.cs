@@ -113,7 +113,6 @@ public class CtrlPursuit : MonoBehaviour
     /// 0.5.
     /// </summary>
     void UpdateSliderRightMinimum(){
-        float _delta = 0.0f;
         float _val = 0.0f;
 
         if(CurrentDistance < OptimalAutoDistance){
@@ -135,7 +134,6 @@ public class CtrlPursuit : MonoBehaviour
     /// = 0.5.
     /// </summary>
     void UpdateSliderLeftMaximum(){
-        float _delta = 0.0f;
         float _val = 0.0f;
 
         if(CurrentDistance>OptimalAutoDistance){

@@ -35,13 +35,13 @@ public class GUITexScale : MonoBehaviour {
 		Rect ScaledRect = SelfTexture.pixelInset; 
 
 		// set the width
-		ScaledRect.width = OrigWidth * (OnlyUseWidth ? (float)ScaleSizeW : OnlyUseHeight ? (float)ScaleSizeH : (float)ScaleSizeW); 
+		ScaledRect.width = OrigWidth * (OnlyUseWidth ? ScaleSizeW : OnlyUseHeight ? ScaleSizeH : ScaleSizeW); 
 		// set the height
-		ScaledRect.height = OrigHeight * (OnlyUseWidth ? (float)ScaleSizeW : OnlyUseHeight ? (float)ScaleSizeH : (float)ScaleSizeH);
+		ScaledRect.height = OrigHeight * (OnlyUseWidth ? ScaleSizeW : OnlyUseHeight ? ScaleSizeH : ScaleSizeH);
 
 		// set X and Y
-		ScaledRect.x = OrigX * (OnlyUseWidth ? (float)ScaleSizeW : OnlyUseHeight ? (float)ScaleSizeH : (float)ScaleSizeW);
-		ScaledRect.y = OrigY * (OnlyUseWidth ? (float)ScaleSizeW : OnlyUseHeight ? (float)ScaleSizeH : (float)ScaleSizeH);
+		ScaledRect.x = OrigX * (OnlyUseWidth ? ScaleSizeW : OnlyUseHeight ? ScaleSizeH : ScaleSizeW);
+		ScaledRect.y = OrigY * (OnlyUseWidth ? ScaleSizeW : OnlyUseHeight ? ScaleSizeH : ScaleSizeH);
 		
 		SelfTexture.pixelInset = ScaledRect;
 	}

@@ -561,7 +561,6 @@ public class Motorcycle_Controller : MonoBehaviour
             }
         }
         distLeft += " - ";
-        int alt = Mathf.RoundToInt(PrevAltitude * 10f);
         if (IngameTopText.Instance != null)
             IngameTopText.Instance.SetText(distLeft);
     }
@@ -898,7 +897,6 @@ public class Motorcycle_Controller : MonoBehaviour
 	{		
 		if (!onGround || !BodyTrigger.Instance.finished) 
 		{
-            ControlManager controls = ControlManager.Instance;
             if (onGround)
             {
                 engineTarg = _myThrotle;
@@ -909,7 +907,7 @@ public class Motorcycle_Controller : MonoBehaviour
             {
                 // In the air the engine never drops below 0.5. Without braking the target runs
                 // from 0.65 at zero throttle to 1.0 at full throttle.
-                engineTarg = controls.IsBrakeActive ? 0.5f : 0.65f + 0.35f * _myThrotle;
+                engineTarg = ControlManager.Instance.IsBrakeActive ? 0.5f : 0.65f + 0.35f * _myThrotle;
             }
 
             

@@ -39,7 +39,7 @@ public class NGUI_ScreenManager : MonoBehaviour
 	void Awake ()
 	{
 		Instance = this;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1;
 	}
 

@@ -196,17 +196,13 @@ public class NewMiniMapCtrl : MonoBehaviour
 		{		
 			Vector3 posBike = Motorcycle_Controller.Instance.body.transform.position;			
 			Vector3 eulBike = Motorcycle_Controller.Instance.body.transform.eulerAngles;
-	
-			Vector3 rot = eulBike;
-			Vector3 pos= posBike;
-			
 			
 			// Keeps the marker at its own map height and moves it only in x and z.
-			pos.y = PlayerMarker.transform.position.y;
+			posBike.y = PlayerMarker.transform.position.y;
 			
-			PlayerMarker.transform.position = pos;
+			PlayerMarker.transform.position = posBike;
 			// Copies the full rotation of the player body, not just the heading.
-			PlayerMarker.transform.eulerAngles=rot;
+			PlayerMarker.transform.eulerAngles=eulBike;
 		}
 		
 		
