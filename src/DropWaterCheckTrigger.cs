@@ -188,13 +188,10 @@ public class DropWaterCheckTrigger : MonoBehaviour
 		if(CtrlPlayerDrop.Ins)
 			CtrlPlayerDrop.Ins.Reset();
 	}
-	/// <summary>
-	/// The wait is always 10 seconds; the argument t is not read.
-	/// </summary>
 	public IEnumerator ResetDropWaterTriggerdelayed(float t)
 	{
 
-		yield return new WaitForSeconds(10);
+		yield return new WaitForSeconds(t);
 		Debug.Log("BE CAREFUL its reseted after time ResetDropWaterTriggerdelayed");
 		HideOvverideCam();
 		isDropeed=false;

@@ -28,8 +28,8 @@ public class GUITexScale : MonoBehaviour {
 		// With no flag set, width and x use the width factor and height and y the height factor.
 		// OnlyUseWidth wins if both flags are set. E.g. 1600x960 against 800x480 gives 2 on both
 		// axes, so a 100x50 inset becomes 200x100.
-		float ScaleSizeW = (float)Screen.width / PreWidth;
-		float ScaleSizeH = (float)Screen.height / PreHeight;
+		float ScaleSizeW = Screen.width / PreWidth;
+		float ScaleSizeH = Screen.height / PreHeight;
 
 		// reference the texture so that we don't need to keep accessing it with the .pixelInset
 		Rect ScaledRect = SelfTexture.pixelInset; 

@@ -22,8 +22,6 @@ public class LevelSelectWnd : MonoBehaviour
         bool isCentered = true;
 
 
-        LevelSelectGridOneItem lastUnlocked = null;
-
 
 
         CleanUpCHilds();

@@ -120,12 +120,11 @@ public class MeshRadar : MonoBehaviour
         }
     }
 
-    public void SetBlipCPU(Transform t, int num)
+    public void SetBlipCPU(Transform t, int BlipColor)
     {
         GameObject go = NGUITools.AddChild(gameObject, BlipTemplateCPU);
         go.name = "BlipCPU";
-        // The num argument is not stored; every CPU blip gets 3.
-        BlipDataCPU.Add(new StoredBlipDataCPU(t, 3, go));
+        BlipDataCPU.Add(new StoredBlipDataCPU(t, BlipColor, go));
         go.SetActive(true);
         go.transform.parent = ParrentForBlipInstances.transform;
     }

@@ -42,7 +42,7 @@ public class NextPageSwitchDirection : MonoBehaviour
 		
 		// The threshold is SelfPosition over TotalPages. With 1 and 2, a value of 0.5 or more
 		// points back to index 0; below that it points forward to index 1.
-		if(ScrollBar.value >= (float)SelfPosition / (float)TotalPages)
+		if(ScrollBar.value >= (float)SelfPosition / TotalPages)
 		{
 			SetLeft();		
 		}

@@ -293,9 +293,8 @@ public class PlaneManager : MonoBehaviour
 
 				// Decrypt the save info with a simple XOR algorithm
 				var iterationStep = encryptedSaveData.Length < this.IterationLimit ? 1 : Mathf.FloorToInt(encryptedSaveData.Length / this.IterationLimit);
-				// The integer division happens before the float cast, so CeilToInt never rounds up
-				// here.
-				var iterationCount = Mathf.CeilToInt((float)(encryptedSaveData.Length / iterationStep));
+				// The division is an integer one, so CeilToInt never rounds up here.
+				var iterationCount = Mathf.CeilToInt(encryptedSaveData.Length / iterationStep);
 
 				var sbDecryptedData = new StringBuilder(encryptedSaveData);
 				for (int i = 0; i < iterationCount; ++i)
@@ -380,7 +379,7 @@ public class PlaneManager : MonoBehaviour
 					// The XOR runs on the Base64 text. The step rule must match the one in
 					// LoadGameState.
 					var iterationStep = dataToEncrypt.Length < this.IterationLimit ? 1 : Mathf.FloorToInt(dataToEncrypt.Length / this.IterationLimit);
-					var iterationCount = Mathf.CeilToInt((float)(dataToEncrypt.Length / iterationStep));
+					var iterationCount = Mathf.CeilToInt(dataToEncrypt.Length / iterationStep);
 
 					var sbEncryptedData = new StringBuilder(dataToEncrypt);					
 					for (int i = 0; i < iterationCount; ++i)
