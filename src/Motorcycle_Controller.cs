@@ -946,8 +946,7 @@ public class Motorcycle_Controller : MonoBehaviour
 		// PrevAltitude trails altitude with a smoothing lerp and is read before altitude is reset,
 		// so it lags by one step.
 		PrevAltitude = Mathf.Lerp(PrevAltitude, altitude, Time.deltaTime * 5f);
-		altitude = 0
-			;
+		altitude = 0;
         overWater = false;
         int cnt = 0;
 		// Only the first wheel is sampled, up to 300 units down. If the ray hits nothing, altitude
