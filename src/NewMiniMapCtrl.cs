@@ -194,15 +194,15 @@ public class NewMiniMapCtrl : MonoBehaviour
 		
 		if(Motorcycle_Controller.Instance)
 		{		
-			Vector3 posBike = Motorcycle_Controller.Instance.body.transform.position;			
-			Vector3 eulBike = Motorcycle_Controller.Instance.body.transform.eulerAngles;
+			Vector3 pos = Motorcycle_Controller.Instance.body.transform.position;
+			Vector3 rot = Motorcycle_Controller.Instance.body.transform.eulerAngles;
 			
 			// Keeps the marker at its own map height and moves it only in x and z.
-			posBike.y = PlayerMarker.transform.position.y;
+			pos.y = PlayerMarker.transform.position.y;
 			
-			PlayerMarker.transform.position = posBike;
+			PlayerMarker.transform.position = pos;
 			// Copies the full rotation of the player body, not just the heading.
-			PlayerMarker.transform.eulerAngles=eulBike;
+			PlayerMarker.transform.eulerAngles=rot;
 		}
 		
 		
